@@ -1,0 +1,13 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class J_EasyJoystickTemplate : MonoBehaviour
+{
+	/// <summary>
+	/// Empty placeholder behaviour with no logic of its own.
+	/// </summary>
+	public new virtual void Main()
+	{
+	}
+}
