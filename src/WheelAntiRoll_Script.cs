@@ -20,8 +20,8 @@ public class WheelAntiRoll_Script : MonoBehaviour
 		// A value of 1 means fully extended, which is used when the wheel is airborne.
 		float travelL = 1f;
 		float travelR = 1f;
-		bool groundHit = this.WheelL.GetGroundHit(out wheelHit);
-		if (groundHit)
+		bool groundHitL = this.WheelL.GetGroundHit(out wheelHit);
+		if (groundHitL)
 		{
 			// Compression fraction: wheel-local depth of the contact point minus the radius,
 			// divided by suspension travel.
@@ -38,7 +38,7 @@ public class WheelAntiRoll_Script : MonoBehaviour
 		}
 		// The difference in compression sets the force; equal travel on both sides adds no force.
 		float antiRollForce = (travelL - travelR) * this.AntiRoll;
-		if (groundHit)
+		if (groundHitL)
 		{
 			// Forces act in opposite directions on each side to level the body, and only on wheels
 			// touching the ground.
