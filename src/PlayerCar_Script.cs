@@ -127,36 +127,31 @@ public class PlayerCar_Script : MonoBehaviour
 
 	public virtual void ShiftGears()
 	{
-		int index;
 		// Upshift picks the first gear, from lowest, whose ratio keeps the left wheel below max
 		// rpm; if none does, the gear stays.
 		if (!(this.EngineRPM < this.MaxEngineRPM))
 		{
-			index = this.CurrentGear;
 			for (int i = 0; i < this.GearRatio.Length; i++)
 			{
 				if (!(this.BackLeftWheel.rpm * this.GearRatio[i] >= this.MaxEngineRPM))
 				{
-					index = i;
+					this.CurrentGear = i;
 					break;
 				}
 			}
-			this.CurrentGear = index;
 		}
 		// Downshift picks the highest gear whose ratio keeps the right wheel above min rpm; if
 		// none does, the gear stays.
 		if (!(this.EngineRPM > this.MinEngineRPM))
 		{
-			index = this.CurrentGear;
 			for (int j = this.GearRatio.Length - 1; j >= 0; j--)
 			{
 				if (!(this.BackRightWheel.rpm * this.GearRatio[j] <= this.MinEngineRPM))
 				{
-					index = j;
+					this.CurrentGear = j;
 					break;
 				}
 			}
-			this.CurrentGear = index;
 		}
 	}
 
