@@ -17,13 +17,10 @@ public class bord : MonoBehaviour
 			// units in front of the camera.
 			this.transform.position = this.cam.ScreenToWorldPoint(new Vector3(0, 0, 8));
 		}
-		else
+		else if (this.type == 2)
 		{
-			if (this.type == 2)
-			{
-				// Screen.width at y 0 is the bottom-right corner, at the same depth of 8.
-				this.transform.position = this.cam.ScreenToWorldPoint(new Vector3(Screen.width, 0, 8));
-			}
+			// Screen.width at y 0 is the bottom-right corner, at the same depth of 8.
+			this.transform.position = this.cam.ScreenToWorldPoint(new Vector3(Screen.width, 0, 8));
 		}
 	}
 
