@@ -90,7 +90,7 @@ public class PlayerCar_Script : MonoBehaviour
 		this.mass_center = Mathf.Clamp(0.3f + this.rigidbody.velocity.magnitude / 35, 0.02f, 1.2f);
 		this.rigidbody.centerOfMass = new Vector3(
 			this.rigidbody.centerOfMass.x,
-			-(this.mass_center),
+			-this.mass_center,
 			this.rigidbody.centerOfMass.z);
 		
 		// Drag grows with speed, for example 25 m/s gives 0.2.
